@@ -104,6 +104,7 @@ public class ClassTeacherController : MonoBehaviour {
     public void CatchPlayer()
     {
         print("pakra gaya");
+        isCaught = true;
         spline.Stop();
         GetComponent<CatchPlayer>().enabled = true;
     }
