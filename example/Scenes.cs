@@ -83,6 +83,7 @@ public static class Scenes
         mgr.player.tag = "Player";
         mgr.player.layer = LayerMask.NameToLayer("Player");
         mgr.player.AddComponent<Animator>();
+        mgr.player.AddComponent<BoxCollider>();
         mgr.gameUIContainer = New("GameUI");
         mgr.playerThings = new[] { New("Joystick", mgr.gameUIContainer) };
         mgr.levelCompletePanel = New("LevelCompletePanel", null, false);
