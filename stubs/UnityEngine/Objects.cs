@@ -95,8 +95,8 @@ namespace UnityEngine
             T component = new T();
             component.gameObject = this;
             components.Add(component);
-            if (component is Behaviour)
-                Engine.Wake((Behaviour)(Component)component);
+            if (component is Behaviour behaviour)
+                Engine.Wake(behaviour);
             return component;
         }
 
