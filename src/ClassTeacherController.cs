@@ -96,6 +96,7 @@ public class ClassTeacherController : MonoBehaviour {
         // Matches the 10 second spline pause, so walking resumes together with the path.
         yield return new WaitForSeconds(10f);
         exclaimObj.SetActive(false);
+        if (isCaught) yield break;
         ToggleAnimation(true, "walk");
         spline.Resume();
         isLooking = false;

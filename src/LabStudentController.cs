@@ -101,6 +101,7 @@ public class LabStudentController : MonoBehaviour
 
             //then stop student and set angle of student towards blast 
             SetWalkSettings(false);
+            startWalk = false;
             // Turns the student to face the blast: yaw 0 in the chemistry lab, 180 otherwise.
             if (isChemistryLab)
             {

@@ -68,6 +68,7 @@ public class ClassroomTests : Scene
         Vector3 caught = teacher.transform.position;
         ThrowAfterTheLook(6);
         Assert.Equal(caught, teacher.transform.position);
+        Assert.False(teacher.GetComponent<Animator>().GetBool("walk"));
         Assert.False(mgr.levelCompletePanel.activeSelf);
     }
 

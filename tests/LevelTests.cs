@@ -152,6 +152,8 @@ public class LevelTests : Scene
         Assert.False(student.GetComponent<Animator>().GetBool("walk"));
         Assert.Equal(0, student.transform.eulerAngles.y, 3);
         Vector3 stopped = student.transform.position;
+        student.player.position = stopped;
+        labManager.isMixingInLab = true;
         Engine.Run(3.1f);
         Assert.Equal(stopped, student.transform.position);
         Assert.True(student.expObj.activeSelf);
@@ -159,6 +161,7 @@ public class LevelTests : Scene
         Assert.False(labManager.levelCompletePanel.activeSelf);
         Engine.Run(2.1f);
         Assert.True(labManager.levelCompletePanel.activeSelf);
+        Assert.False(labManager.levelFailedPanel.activeSelf);
     }
 
     [Fact]
