@@ -53,7 +53,7 @@ public class FoodFightingAI : MonoBehaviour {
         transform.LookAt(Target);
         // Aims from the spawn point at a spot 4 units above the target. The force grows with
         // distance, since this vector is not normalized.
-        Vector3 direction = (-spawnPoint.position + (Target.position + new Vector3(0, 4, 0)));
+        Vector3 direction = Target.position + new Vector3(0, 4, 0) - spawnPoint.position;
         GameObject spawnedFruit = Instantiate(objectToThrow, spawnPoint.position, Quaternion.identity);
         spawnedFruit.GetComponent<Rigidbody>().isKinematic = false;
         spawnedFruit.GetComponent<Rigidbody>().AddForce(direction * throwingForce, ForceMode.Impulse);

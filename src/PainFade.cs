@@ -56,7 +56,7 @@ public class PainFade : MonoBehaviour
 	
 	IEnumerator DoFade (float fadeLength, bool destroyTexture)
 	{
-		Vector4 tempColorVec = (Vector4)GetComponent<GUITexture>().color;
+		Vector4 tempColorVec = GetComponent<GUITexture>().color;
 		// Alpha starts at 0, but the first loop step already sets it close to 1.
 		tempColorVec.w = 0f;
 		GetComponent<GUITexture>().color = tempColorVec;

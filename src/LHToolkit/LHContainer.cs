@@ -265,7 +265,7 @@ namespace LHToolkit
 						if (CheckRequiredTool ())
 						{
 							// Instantiate the lock object
-							Transform lock_ = (Transform)Instantiate (lockObj, (activator.transform.position - new Vector3 (0,10,0)), Quaternion.identity);
+							Transform lock_ = Instantiate (lockObj, activator.transform.position - new Vector3 (0,10,0), Quaternion.identity);
 							
 							// Assign the parent and activator info to the lock
 							if (lock_.GetComponent<LHLock>())
