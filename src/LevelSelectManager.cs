@@ -13,15 +13,15 @@ public class LevelSelectManager : MonoBehaviour
     /// Static, so the count survives scene loads. The pop-up opens on every third Start: the 3rd,
     /// 6th, 9th.
     /// </summary>
-    static int popUpCouter = 0;
+    static int popUpCounter = 0;
     AudioSource tapSound;
     public bool isLevelSelect=true;
 
     private void Start()
     {
         tapSound = GetComponent<AudioSource>();
-        popUpCouter++;
-        if (popUpCouter % 3==0)
+        popUpCounter++;
+        if (popUpCounter % 3==0)
         {
             ActivePopUp();
         }

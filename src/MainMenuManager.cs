@@ -51,12 +51,12 @@ public class MainMenuManager : MonoBehaviour
     /// <summary>
     /// True shows soundBtn and plays the SoundManager source; false shows muteBtn and stops it.
     /// </summary>
-    public void ToggleSound(bool isMute)
+    public void ToggleSound(bool isSoundOn)
     {
-        print(isMute);
-        soundBtn.gameObject.SetActive(isMute);
-        muteBtn.gameObject.SetActive(!isMute);
-        if (isMute)
+        print(isSoundOn);
+        soundBtn.gameObject.SetActive(isSoundOn);
+        muteBtn.gameObject.SetActive(!isSoundOn);
+        if (isSoundOn)
         {
             SoundMgr.GetComponent<AudioSource>().Play();
         }

@@ -17,21 +17,21 @@ public class SmoothFollow : MonoBehaviour {
 		if (!target)
 			return;
 		float targetAngle = target.eulerAngles.y + angle;
-		float currentHeight = target.position.y + height;
+		float wantedHeight = target.position.y + height;
 		
 		float currentRotAngle = transform.eulerAngles.y;
-		float currentHeight2 = transform.position.y;
+		float currentHeight = transform.position.y;
 
 		// LerpAngle takes the short way across 360 to 0; damping times deltaTime above 1
 		// overshoots.
 		currentRotAngle = Mathf.LerpAngle(currentRotAngle, targetAngle, rotationDamping * Time.deltaTime);
-		currentHeight2 = Mathf.Lerp(currentHeight2, currentHeight, heightDamping * Time.deltaTime);
+		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
 
 		Quaternion currentRotation = Quaternion.Euler(0, currentRotAngle, 0);
 		// Height is overwritten next, so only the horizontal offset from distance survives.
 		transform.position = target.position;
 		transform.position -= currentRotation * Vector3.forward * distance;
-		transform.position = new Vector3(transform.position.x, currentHeight2, transform.position.z);
+		transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
 		transform.LookAt(target);
 		// Replaces LookAt's pitch with a fixed viewAngle, keeping only its yaw and roll.
 		transform.localEulerAngles= new Vector3(viewAngle, transform.localEulerAngles.y, transform.localEulerAngles.z);
